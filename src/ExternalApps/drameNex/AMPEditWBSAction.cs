@@ -58,7 +58,6 @@ namespace drameNex
             int UserId = Convert.ToInt32(ilLIB.ReadToken("UserId", Proj.Services.AppMngmntHostServices.dsSpec.ServiceSpecificFlags, ";"));
 
             string FPrmtr = "";
-            FPrmtr = FPrmtr.Replace(" ", "$ymi$");
 
             if (LicenseController.LicCtrl.IsAMPKHYMProduct)
             {
@@ -69,10 +68,11 @@ namespace drameNex
             }
             else
                 FPrmtr = string.Format("Filename={0};UserId={1}", Proj.Services.ProjectsHostServices.dsSpec.Filename, UserId);
+            FPrmtr = FPrmtr.Replace(" ", "$ymi$");
 
             System.Diagnostics.ProcessStartInfo procInfo = new System.Diagnostics.ProcessStartInfo();
             procInfo.WindowStyle = ProcessWindowStyle.Normal;
-            procInfo.FileName = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\ampEditWBSApp.exe";
+            procInfo.FileName = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "ampEditWBSApp.exe");
             procInfo.Arguments = FPrmtr;
             System.Diagnostics.Process proc = System.Diagnostics.Process.Start(procInfo);
             proc.WaitForExit();

@@ -42,8 +42,8 @@ namespace drameNex
                 {
                     if (frm.ShowDialog() != DialogResult.OK)
                         return false;
-                    projTitle = frm.ProjCode;
-                    s = frm.ProjTitle;
+                    projTitle = frm.ProjTitle;
+                    s = frm.ProjCode;
                 }
             }
             else

@@ -32,6 +32,7 @@ using ILVSLib.vdExt;
 using DevExpress.XtraGrid.Views.Grid;
 using VectorDraw.Professional.vdFigures;
 using VectorDraw.Serialize;
+using exnLib;
 
 
 namespace drameNex

@@ -18,6 +18,8 @@ using Extensions;
 using bririzoLib;
 using Activatar;
 using Licensing;
+using exnLib;
+using Notifications = ILVSLib.Notifications;
 
 namespace drameNex
 {

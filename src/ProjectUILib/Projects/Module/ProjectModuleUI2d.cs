@@ -8,6 +8,7 @@ using ILStandardLIB;
 using Activatar;
 using Licensing;
 using Microsoft.Win32;
+using exnLib;
 
 
 namespace drameNex

@@ -46,7 +46,7 @@ namespace drameNex
 				return;
 			SaveOrder(Container);
 
-			string lastActivePanel = (string)ilStandardLIB.ReadSetting(ilStandardLIB.CtrlRegKey(Container, "Extraxion"), DockPanelActiveChild, "", Microsoft.Win32.RegistryValueKind.String);
+			string lastActivePanel = (string)ilStandardLIB.ReadSetting(ilStandardLIB.CtrlRegKey(Container, "Obletix"), DockPanelActiveChild, "", Microsoft.Win32.RegistryValueKind.String);
 			if (!string.IsNullOrEmpty(lastActivePanel))
 			{
 				DockPanel newActivePanel = null;
@@ -87,7 +87,7 @@ namespace drameNex
 			ILVSLib.Notifications.NotificationsManager.SendNotification(new ILVSLib.ProjectViewNotificationMessage(ILVSLib.ProjectViewNotificationCode.pncRefreshProjectViews, Proj.ProjGID, new ILVSLib.pncRefreshViewsInfo { IsIfcModel = true }));
 
 			if (DocsContainer.TabPages.Count == 0)
-				SetPanelVisibility(ProjectPanel.IfcProps, false);
+				SetPanelVisibility(ProjectPanel.Props, false);
 		}
 
 		#endregion

@@ -1,0 +1,7 @@
+namespace ILVSLib.TempTables
+{
+    // only imported by ProjectModuleMsrmnts2dUI.cs; nothing is taken from it
+    public static class TempTablesNamespace
+    {
+    }
+}

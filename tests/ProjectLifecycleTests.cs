@@ -1,0 +1,65 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using Xunit;
+
+namespace drameNex.Tests
+{
+    public class ProjectLifecycleTests
+    {
+        [Fact]
+        public void ProjectFileIsCreatedClosedAndOpenedAgainButAnIllegalNameIsRefused()
+        {
+            string file = Ui.TempFile("p1.SDF");
+            using (App app = new App("AppMode=OFFLINE;UserId=1"))
+            {
+                app.Menu("mnuNew", Ui.File(Path.Combine(Path.GetDirectoryName(file), "a<b.SDF")));
+                Assert.Equal(new[] { "The file name contains characters that are not allowed." }, Ui.Messages);
+                Assert.Null(app.Frm.ProjectUI);
+
+                app.Menu("mnuNew", Ui.File(file));
+                Guid projGID = app.Frm.ProjectUI.Proj.ProjGID;
+                Assert.True(File.Exists(file));
+                app.Menu("mnuClose");
+                Assert.Null(app.Frm.ProjectUI);
+
+                app.Menu("mnuOpen", Ui.File(file));
+                Assert.Equal(projGID, app.Frm.ProjectUI.Proj.ProjGID);
+                Assert.Equal(0, Ui.Unanswered);
+            }
+        }
+    
+        [Fact]
+        public void ServerProjectIsExportedThenImportedUnderAnAdjustedCodeAndDeleted()
+        {
+            string code = "P" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string file = Ui.TempFile("export.SDF");
+            using (App app = new App("AppMode=ONLINE_CLONED;" + Ui.Server + "UserId=1"))
+            {
+                app.Menu("mnuNew", Ui.ProjInfo(code, "Bridge"));
+                ILVSLib.Datastores.Datastore store = app.Frm.ProjectUI.Proj.Services.ProjectsHostServices.Datastore;
+                Assert.Equal("Bridge", store.Scalar("select ProjTitle from Project where ProjCode = @p0", code));
+                Guid projGID = app.Frm.ProjectUI.Proj.ProjGID;
+
+                app.Menu("mnuNew", Ui.ProjInfo(code, "Other"));
+                Assert.Equal(new[] { "A project with this code exists already." }, Ui.Messages);
+                Assert.Equal(projGID, app.Frm.ProjectUI.Proj.ProjGID);
+
+                app.Menu("mnuClose");
+                app.Menu("mnuOpen", Ui.SelectProject(code));
+                Assert.Equal(projGID, app.Frm.ProjectUI.Proj.ProjGID);
+
+                app.Menu("mnuExport", Ui.File(file));
+                Assert.Equal(new[] { "The project has been exported." }, Ui.Messages);
+                app.Menu("mnuImport", Ui.File(file));
+                Assert.Equal("Bridge", store.Scalar("select ProjTitle from Project where ProjCode = @p0", code + "_1"));
+                Assert.NotEqual(projGID.ToString(), store.Scalar("select ProjGID from Project where ProjCode = @p0", code + "_1"));
+
+                app.Menu("mnuDelete", Ui.SelectProject(code + "_1"));
+                Assert.Equal(new[] { "The project has been deleted." }, Ui.Messages);
+                Assert.Null(store.Scalar("select ProjGID from Project where ProjCode = @p0", code + "_1"));
+                Assert.Equal(0, Ui.Unanswered);
+            }
+        }
+    }
+}
