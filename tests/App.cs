@@ -18,7 +18,7 @@ namespace drameNex.Tests
 
         public AppMainFrm Frm { get; private set; }
 
-        public void Menu(string name, params Func<Form, bool>[] answers)
+        public void Menu(string name, params Func<Form, Action>[] answers)
         {
             Ui.Answer(answers);
             Ui.Run(() => Item(Frm.MainMenuStrip.Items, name).PerformClick());

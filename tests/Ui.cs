@@ -7,6 +7,8 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace drameNex.Tests
 {
     // runs the tests' UI work on one thread, as the program does, and answers the dialogs the jobs open there:
@@ -16,8 +18,9 @@ namespace drameNex.Tests
         public const string Server = "ServerName=localhost;DBName=dramenex;ServerUserId=drame;ServerPassword=drame;";
         public static readonly List<string> Messages = new List<string>();
         static readonly BlockingCollection<Action> s_Work = new BlockingCollection<Action>();
-        static readonly Queue<Func<Form, bool>> s_Answers = new Queue<Func<Form, bool>>();
+        static readonly Queue<Func<Form, Action>> s_Answers = new Queue<Func<Form, Action>>();
         static readonly HashSet<Form> s_Seen = new HashSet<Form>();
+        static Exception s_Error;
 
         static Ui()
         {
@@ -49,6 +52,8 @@ namespace drameNex.Tests
                 if (!done.WaitOne(TimeSpan.FromSeconds(60)))
                     throw new TimeoutException("open dialogs: " + string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.Text)));
             }
+            error = error ?? s_Error;
+            s_Error = null;
             if (error != null)
                 throw new TargetInvocationException(error);
             return res;
@@ -59,33 +64,34 @@ namespace drameNex.Tests
             Run(() => { work(); return 0; });
         }
 
-        public static void Answer(params Func<Form, bool>[] answers)
+        public static void Answer(params Func<Form, Action>[] answers)
         {
             Messages.Clear();
             s_Answers.Clear();
-            foreach (Func<Form, bool> answer in answers)
+            foreach (Func<Form, Action> answer in answers)
                 s_Answers.Enqueue(answer);
         }
 
         public static int Unanswered { get { return s_Answers.Count; } }
 
-        public static Func<Form, bool> File(string path)
+        public static Func<Form, Action> File(string path)
         {
-            return f => f.GetType().FullName.Contains("CommonDialog") && Click(f.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown), path, f.Controls.OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open"));
+            return f => !f.GetType().FullName.Contains("CommonDialog") ? null : (Action)(() =>
+                Click(f.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown), path, f.Controls.OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open")));
         }
 
-        public static Func<Form, bool> Reply(DialogResult res)
+        public static Func<Form, Action> Reply(DialogResult res)
         {
-            return f => f.GetType().Name == "MessageBoxForm" && (f.DialogResult = res) == res;
+            return f => f.GetType().Name != "MessageBoxForm" ? null : (Action)(() => f.DialogResult = res);
         }
 
-        public static Func<Form, bool> Form<T>(Action<T> fill) where T : Form
+        public static Func<Form, Action> Form<T>(Action<T> fill) where T : Form
         {
-            return f => f is T && Do(() => fill(f as T));
+            return f => !(f is T) ? null : (Action)(() => fill(f as T));
         }
 
         // a project's code and title in the new-project form, then OK
-        public static Func<Form, bool> ProjInfo(string code, string title)
+        public static Func<Form, Action> ProjInfo(string code, string title)
         {
             return Form<ProjInfoFrm>(f =>
             {
@@ -97,7 +103,7 @@ namespace drameNex.Tests
         }
 
         // the project of the code in the server's list, then OK
-        public static Func<Form, bool> SelectProject(string code)
+        public static Func<Form, Action> SelectProject(string code)
         {
             return Form<SelectProjectFrm>(f =>
             {
@@ -114,17 +120,10 @@ namespace drameNex.Tests
             return (T)parent.Controls.Find(name, true)[0];
         }
 
-        public static bool Click(Control field, string text, Button button)
+        public static void Click(Control field, string text, Button button)
         {
             field.Text = text;
             button.PerformClick();
-            return true;
-        }
-
-        static bool Do(Action action)
-        {
-            action();
-            return true;
         }
 
         static void AnswerDialog()
@@ -140,8 +139,20 @@ namespace drameNex.Tests
             bool isMessage = dlg.GetType().Name == "MessageBoxForm";
             if (isMessage)
                 Messages.Add((string)dlg.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dlg));
-            if (s_Answers.Count > 0 && s_Answers.Peek()(dlg))
+            Action answer = s_Answers.Count > 0 ? s_Answers.Peek()(dlg) : null;
+            if (answer != null)
+            {
                 s_Answers.Dequeue();
+                try
+                {
+                    answer();
+                }
+                catch (Exception ex)
+                {
+                    s_Error = s_Error ?? ex;
+                    dlg.Close();
+                }
+            }
             else
             {
                 if (!isMessage)
