@@ -62,9 +62,10 @@ namespace ILStandardLIB
             return @"Software\drameNex\" + root;
         }
 
+        // the key of a control's settings: by its own and its parent's name
         public static string CtrlRegKey(this Control ctrl, string root)
         {
-            return RegKey(root) + "\\" + ctrl.Name;
+            return RegKey(root) + "\\" + (ctrl.Parent == null ? "" : ctrl.Parent.Name + "\\") + ctrl.Name;
         }
 
         public static object ReadSetting(string key, string valueName, object defValue, RegistryValueKind kind)
