@@ -11,6 +11,7 @@ namespace drameNex.Tests
         public void ProjectFileIsCreatedClosedAndOpenedAgainButAnIllegalNameIsRefused()
         {
             string file = Ui.TempFile("p1.SDF");
+            Guid projGID;
             using (App app = new App("AppMode=OFFLINE;UserId=1"))
             {
                 app.Menu("mnuNew", Ui.File(Path.Combine(Path.GetDirectoryName(file), "a<b.SDF")));
@@ -18,7 +19,7 @@ namespace drameNex.Tests
                 Assert.Null(app.Frm.ProjectUI);
 
                 app.Menu("mnuNew", Ui.File(file));
-                Guid projGID = app.Frm.ProjectUI.Proj.ProjGID;
+                projGID = app.Frm.ProjectUI.Proj.ProjGID;
                 Assert.True(File.Exists(file));
                 app.Menu("mnuClose");
                 Assert.Null(app.Frm.ProjectUI);
@@ -27,6 +28,14 @@ namespace drameNex.Tests
                 Assert.Equal(projGID, app.Frm.ProjectUI.Proj.ProjGID);
                 Assert.Equal(0, Ui.Unanswered);
             }
+            using (App app = new App("AppMode=OFFLINE;UserId=1;Filename=" + file))
+            {
+                Assert.Equal(projGID, app.Frm.ProjectUI.Proj.ProjGID);
+                app.Menu("mnuClose");
+                app.Menu("mnuDelete", Ui.File(file));
+                Assert.Equal(new[] { "The project has been deleted." }, Ui.Messages);
+                Assert.False(File.Exists(file));
+            }
         }
     
         [Fact]
@@ -34,12 +43,13 @@ namespace drameNex.Tests
         {
             string code = "P" + Guid.NewGuid().ToString("N").Substring(0, 8);
             string file = Ui.TempFile("export.SDF");
+            Guid projGID;
             using (App app = new App("AppMode=ONLINE_CLONED;" + Ui.Server + "UserId=1"))
             {
                 app.Menu("mnuNew", Ui.ProjInfo(code, "Bridge"));
                 ILVSLib.Datastores.Datastore store = app.Frm.ProjectUI.Proj.Services.ProjectsHostServices.Datastore;
                 Assert.Equal("Bridge", store.Scalar("select ProjTitle from Project where ProjCode = @p0", code));
-                Guid projGID = app.Frm.ProjectUI.Proj.ProjGID;
+                projGID = app.Frm.ProjectUI.Proj.ProjGID;
 
                 app.Menu("mnuNew", Ui.ProjInfo(code, "Other"));
                 Assert.Equal(new[] { "A project with this code exists already." }, Ui.Messages);
@@ -60,6 +70,8 @@ namespace drameNex.Tests
                 Assert.Null(store.Scalar("select ProjGID from Project where ProjCode = @p0", code + "_1"));
                 Assert.Equal(0, Ui.Unanswered);
             }
+            using (App app = new App("AppMode=RUN;" + Ui.Server + "UserId=1;ProjGID=" + projGID))
+                Assert.Equal(projGID, app.Frm.ProjectUI.Proj.ProjGID);
         }
     }
 }

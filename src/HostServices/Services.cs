@@ -70,9 +70,11 @@ namespace HostServices
             return true;
         }
 
+        // (a deleted project file has no status left)
         public void ClearObjectStatus(string likePattern)
         {
-            m_Datastore.Execute("delete from ObjectStatus where ObjId like @p0", likePattern);
+            if (!dsSpec.IsFileMode || File.Exists(dsSpec.Filename))
+                m_Datastore.Execute("delete from ObjectStatus where ObjId like @p0", likePattern);
         }
     }
 
