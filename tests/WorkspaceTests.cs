@@ -83,7 +83,7 @@ namespace drameNex.Tests
             using (App app = NewProject(file))
             {
                 ProjectUI ui = app.Frm.ProjectUI;
-                Assert.Equal(0, ((toXtraTab)ui.ProjectContainer.Controls[0]).TabPages.Count);
+                Assert.Empty(((toXtraTab)ui.ProjectContainer.Controls[0]).TabPages);
                 List<ProjectModuleUI> modules = Modules(ui);
                 Assert.Equal(new[] { typeof(ProjectModuleUI2d), typeof(ProjectModuleUIRebars), typeof(ProjectModuleUIIfc) }, modules.Select(m => m.GetType()));
                 Assert.Equal(ProjectPanel.Drawings, modules[0].ActivePanel);
@@ -177,7 +177,7 @@ namespace drameNex.Tests
                 Assert.Equal(new[] { DrawingNotificationCode.ClosingDrawing, DrawingNotificationCode.ClosedDrawing },
                     listener.Messages.OfType<SheetNotificationMessage>().Where(m => ((SheetSpecNtfMsg)m.Data).DocCtrl == sourceCtrl).Select(m => m.Code).ToArray());
                 Ui.Run(() => ui.CloseDocPages());
-                Assert.Equal(0, module.DocsContainer.TabPages.Count);
+                Assert.Empty(module.DocsContainer.TabPages);
             }
         }
     }

@@ -60,21 +60,23 @@ namespace drameNex
 
         public Guid NtfctnGroupId { get { return Guid.Empty; } }
 
-        // a project that opens replaces the open one; a project that closes leaves the window
+        // a project that opens replaces the open one, which is closed; a project that closes leaves the window
         public bool HandleNotification(INotificationMessage message)
         {
             ApplicationNotificationMessage msg = message as ApplicationNotificationMessage;
-            if (msg == null)
-                return true;
-            if (ProjectUI != null && (msg.Code != ApplicationNotificationCode.CloseProject || ProjectUI.Proj == msg.Proj))
+            if (msg != null && msg.Code == ApplicationNotificationCode.CloseProject && ProjectUI != null && ProjectUI.Proj == msg.Proj)
             {
                 ProjectUI.OnCloseProject();
                 NotificationsManager.RemoveNotificationClient(ProjectUI);
                 ProjectUI = null;
             }
-            if (msg.Code != ApplicationNotificationCode.CloseProject)
+            else if (msg != null && msg.Code != ApplicationNotificationCode.CloseProject)
+            {
+                if (ProjectUI != null)
+                    mnuClose.PerformClick();
                 ProjectUI = ProjectUI.Create(Guid.NewGuid(), msg.Proj, ProjectUISpec.prjSpecCurrent);
-            SetButtons(msg.ProjId);
+            }
+            SetButtons(Guid.Empty);
             return true;
         }
 
