@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
+using System.IO;
 
 using Mono.Data.Sqlite;
 using Npgsql;
@@ -8,9 +10,10 @@ using ILStandardLIB;
 namespace ILVSLib.Datastores
 {
     // the engine under a datastore spec: a project file (SQLite) or the server (PostgreSQL);
-    // the schema (Data/schema.sql) is created where it is absent when a connection opens
+    // the schema (Data/schema.sql) is created where it is absent: once a process for each datastore, and in every new file
     public class Datastore
     {
+        static readonly HashSet<string> s_Prepared = new HashSet<string>();
         readonly DatastoreSpec m_Spec;
 
         public Datastore(DatastoreSpec spec)
@@ -26,12 +29,15 @@ namespace ILVSLib.Datastores
         DbConnection Open()
         {
             DbConnection conn = Factory.CreateConnection();
-            conn.ConnectionString = m_Spec.IsFileMode ? "Data Source=" + m_Spec.Filename
+            string connStr = m_Spec.IsFileMode ? "Data Source=" + m_Spec.Filename
                 : string.Format("Host={0};Database={1};Username={2};Password={3}", m_Spec.ServerName, m_Spec.DBName, m_Spec.ServerUserId, m_Spec.ServerPassword);
+            bool newFile = m_Spec.IsFileMode && !File.Exists(m_Spec.Filename);
+            conn.ConnectionString = connStr;
             conn.Open();
-            foreach (string sql in ilStandardLIB.RsrcMngr.GetTextRsrc("Data.schema.sql").Split(';'))
-                if (sql.Trim() != "")
-                    Command(conn, sql).ExecuteNonQuery();
+            if (s_Prepared.Add(connStr) || newFile)
+                foreach (string sql in ilStandardLIB.RsrcMngr.GetTextRsrc("Data.schema.sql").Split(';'))
+                    if (sql.Trim() != "")
+                        Command(conn, sql).ExecuteNonQuery();
             return conn;
         }
 
