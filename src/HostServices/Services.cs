@@ -193,7 +193,7 @@ namespace HostServices
                     progress.Report(item.ToString());
                 DataTable dt = Datastore.LoadTable(item.ToString(), string.Format("select * from {0} where ProjGID = '{1}'", item, projGID), true);
                 foreach (DataRow row in dt.Rows)
-                    ids[row[0].ToString()] = item == DataItem.Project || newProjGID == projGID ? newProjGID.ToString() : Guid.NewGuid().ToString();
+                    ids[row[0].ToString()] = item == DataItem.Project ? newProjGID.ToString() : Guid.NewGuid().ToString();
                 ds.Tables.Add(dt);
             }
             if (newProjGID != projGID)
