@@ -8,9 +8,9 @@ namespace drameNex.Tests
     public class ProjectLifecycleTests
     {
         [Fact]
-        public void ProjectFileIsCreatedClosedAndOpenedAgainButAnIllegalNameIsRefused()
+        public void ProjectFileIsCreatedClosedAndOpenedAgainKeepsItsFileWhenAnotherIsDeletedButAnIllegalNameIsRefused()
         {
-            string file = Ui.TempFile("p1.SDF");
+            string file = Ui.TempFile("p1.SDF"), other = Path.Combine(Path.GetDirectoryName(file), "p2.SDF");
             Guid projGID;
             using (App app = new App("AppMode=OFFLINE;UserId=1"))
             {
@@ -18,6 +18,7 @@ namespace drameNex.Tests
                 Assert.Equal(new[] { "The file name contains characters that are not allowed." }, Ui.Messages);
                 Assert.Null(app.Frm.ProjectUI);
 
+                app.Menu("mnuNew", Ui.File(other));
                 app.Menu("mnuNew", Ui.File(file));
                 projGID = app.Frm.ProjectUI.Proj.ProjGID;
                 Assert.True(File.Exists(file));
@@ -26,16 +27,23 @@ namespace drameNex.Tests
 
                 app.Menu("mnuOpen", Ui.File(file));
                 Assert.Equal(projGID, app.Frm.ProjectUI.Proj.ProjGID);
+                app.Menu("mnuDelete", Ui.File(other));
+                Assert.Equal(new[] { "The project has been deleted." }, Ui.Messages);
+                Assert.False(File.Exists(other));
+                string shown = null;
+                app.Menu("mnuEditData", Ui.Form<ProjInfoFrm>(f =>
+                {
+                    shown = Ui.Find<TextBox>(f, "txtProjCode").Text + "/" + Ui.Find<TextBox>(f, "txtProjTitle").Text;
+                    f.Close();
+                }));
+                Assert.Equal("p1/New project", shown);
+
+                app.Menu("mnuOpen", Ui.File(file));
+                Assert.Equal(1L, app.Frm.ProjectUI.Proj.Services.ProjectsHostServices.Datastore.Scalar("select count(*) from ObjectStatus where ObjId = @p0 and UserId = 1", "Project:" + projGID));
                 Assert.Equal(0, Ui.Unanswered);
             }
             using (App app = new App("AppMode=OFFLINE;UserId=1;Filename=" + file))
-            {
                 Assert.Equal(projGID, app.Frm.ProjectUI.Proj.ProjGID);
-                app.Menu("mnuClose");
-                app.Menu("mnuDelete", Ui.File(file));
-                Assert.Equal(new[] { "The project has been deleted." }, Ui.Messages);
-                Assert.False(File.Exists(file));
-            }
         }
     
         [Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Reflection;
@@ -79,6 +80,7 @@ namespace drameNex.Tests
             using (App app = new App("AppMode=OFFLINE;UserId=1"))
             {
                 app.Menu("mnuNew", Ui.File(Ui.TempFile("w.SDF")));
+                DataTable wps = app.Frm.ProjectUI.Proj.Services.ProjectsHostServices.WPs;
                 app.Menu("mnuEditWBS", Ui.Form<WBSEditFrm>(f =>
                 {
                     TreeList tl = f.tlWPs;
@@ -113,6 +115,7 @@ namespace drameNex.Tests
                     Bar(f, "Save and close");
                 }), Ui.Reply(DialogResult.Yes));
                 Assert.Equal(new[] { "Select a group or a work item of the group first.", "Delete the selected records?" }, Ui.Messages);
+                Assert.Contains(wps.Rows.Cast<DataRow>(), r => r["WPDescr"].ToString() == "b1");
 
                 app.Menu("mnuEditWBS", Ui.Form<WBSEditFrm>(f =>
                 {

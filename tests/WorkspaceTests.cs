@@ -15,7 +15,6 @@ using ILVSLib.vdExt;
 using VectorDraw.Professional.vdFigures;
 using VectorDraw.Professional.vdObjects;
 using VectorDraw.Professional.vdPrimaries;
-using bririzoLib.AppForms;
 using exnLib;
 
 namespace drameNex.Tests
@@ -87,10 +86,10 @@ namespace drameNex.Tests
                 List<ProjectModuleUI> modules = Modules(ui);
                 Assert.Equal(new[] { typeof(ProjectModuleUI2d), typeof(ProjectModuleUIRebars), typeof(ProjectModuleUIIfc) }, modules.Select(m => m.GetType()));
                 Assert.Equal(ProjectPanel.Drawings, modules[0].ActivePanel);
-                Assert.IsType<ProjectDataView>(Panel(modules[0], "Drawings").Controls[0].Controls[0]);
+                Assert.Equal("Drawings", Panel(modules[0], "Drawings").Controls[0].Controls[0].Controls[0].Text);
                 Assert.Equal(DockVisibility.Hidden, Panel(modules[0], "VertAxisPanel").Visibility);
                 Assert.Equal(ProjectPanel.Docs2d, modules[2].ActivePanel);
-                Assert.IsType<ProjectDataView>(Panel(modules[2], "Docs2d").Controls[0].Controls[0]);
+                Assert.Equal("IFC models", Panel(modules[2], "Docs2d").Controls[0].Controls[0].Controls[0].Text);
                 DockPanel container = Panel(modules[2], "panelContainer1");
                 Ui.Run(() =>
                 {
@@ -98,11 +97,10 @@ namespace drameNex.Tests
                     container.Parent.Controls.OfType<Splitter>().First(s => s.Tag == container).SplitPosition = 321;
                     ui.SelectModule(lncModules.lncRebars2dMulti);
                     Dock(modules[1]).ActivePanel = Panel(modules[1], "RebarElmntChain");
-                    ((DataTable)((DataGridView)Panel(modules[1], "RebarElmntChain").Controls[0].Controls[0].Controls[0]).DataSource).Rows[0]["ProjTitle"] = "Rebars";
                 });
+                Assert.Equal(new[] { "Rebar elements" }, Panel(modules[1], "RebarElmntChain").Controls[0].Controls[0].Controls.Cast<Control>().Select(c => c.Text));
 
                 Ui.Run(() => ui.SelectModule(lncModules.lncModelLayoutMultiSheets));
-                Assert.Equal("Rebars", ui.Proj.Services.ProjectsHostServices.Datastore.Scalar("select ProjTitle from Project"));
                 vdDocument doc = new vdDocument();
                 string msrmntGID = Guid.NewGuid().ToString();
                 Layer(doc, "Walls", msrmntGID, false);

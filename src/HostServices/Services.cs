@@ -282,7 +282,7 @@ namespace HostServices
             ReloadWPs();
         }
 
-        void ReloadWPs()
+        public void ReloadWPs()
         {
             DataTable wps = Datastore.LoadTable("WPs", string.Format("select * from WPs where ProjGID = '{0}' order by ObjPos", ProjGID), false);
             if (m_WPs == null)

@@ -48,6 +48,12 @@ namespace ILVSLib
             get { return ilLIB.ToInt(ilLIB.ReadToken("UserId", ServiceSpecificFlags, ";"), 0); }
         }
 
+        // a copy that later changes of this spec do not reach
+        public DatastoreSpec Copy()
+        {
+            return (DatastoreSpec)MemberwiseClone();
+        }
+
         // a project file named without extension is moved to its .SDF name
         public bool MoveDB(bool move)
         {

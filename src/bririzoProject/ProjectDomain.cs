@@ -8,7 +8,7 @@ using drameNex;
 
 namespace bririzoProject
 {
-    // an open project: its data services, the host frame and the mediator that serves its views and actions
+    // an open project on its own copy of the datastore spec: its data services, the host frame and the mediator that serves its views and actions
     public class ProjectDomain : IProjectDomainExt
     {
         readonly MediatorBase m_Mediator = new MediatorBase();
@@ -16,7 +16,7 @@ namespace bririzoProject
         public ProjectDomain(Guid operationId, DatastoreSpec dsSpec, Guid projGID, bool registerIntfcs)
         {
             ProjGID = projGID;
-            Services = new Services(new BririzoDataStores { Proj = dsSpec, ProjGID = projGID });
+            Services = new Services(new BririzoDataStores { Proj = dsSpec.Copy(), ProjGID = projGID });
             ProjectDrawingsManagement = new ProjectDrawingsManagement();
             if (!registerIntfcs)
                 return;

@@ -60,10 +60,14 @@ namespace drameNex
 
         public Guid NtfctnGroupId { get { return Guid.Empty; } }
 
-        // a project that opens replaces the open one, which is closed; a project that closes leaves the window
+        // a project that opens replaces the open one, which is closed; a project that closes leaves the window;
+        // the open project's work packages are reloaded when its WBS changes
         public bool HandleNotification(INotificationMessage message)
         {
             ApplicationNotificationMessage msg = message as ApplicationNotificationMessage;
+            ProjectDomainNotificationMessage domainMsg = message as ProjectDomainNotificationMessage;
+            if (domainMsg != null && domainMsg.Code == ProjectDomainNotificationCode.WPsTableChanged && ProjectUI != null && ProjectUI.Proj.ProjGID == domainMsg.ProjId)
+                ProjectUI.Proj.Services.ProjectsHostServices.ReloadWPs();
             if (msg != null && msg.Code == ApplicationNotificationCode.CloseProject && ProjectUI != null && ProjectUI.Proj == msg.Proj)
             {
                 ProjectUI.OnCloseProject();
@@ -73,7 +77,11 @@ namespace drameNex
             else if (msg != null && msg.Code != ApplicationNotificationCode.CloseProject)
             {
                 if (ProjectUI != null)
+                {
                     mnuClose.PerformClick();
+                    // the project that opens may be the one just closed: it stays in use
+                    msg.Proj.Services.AppMngmntHostServices.SetObjectsMode(msg.Proj.Services.GetObjectIds(new DataItem[] { DataItem.Project }, new string[] { msg.Proj.ProjGID.ToString() }), ObjectUseMode.InUse, null);
+                }
                 ProjectUI = ProjectUI.Create(Guid.NewGuid(), msg.Proj, ProjectUISpec.prjSpecCurrent);
             }
             SetButtons(Guid.Empty);
