@@ -30,9 +30,7 @@ namespace DevExpress.XtraBars.Docking
 
     public enum DockManagerStringId
     {
-        MenuItemFloat,
-        MenuItemDock,
-        MenuItemHide
+        MenuItemFloat
     }
 
     public class DockManagerResXLocalizer
@@ -160,12 +158,6 @@ namespace DevExpress.XtraBars.Docking
         public Size FloatSize
         {
             get { return m_FloatForm != null ? m_FloatForm.Size : m_FloatSize; }
-            set
-            {
-                m_FloatSize = value;
-                if (m_FloatForm != null)
-                    m_FloatForm.Size = value;
-            }
         }
 
         public DockPanel ActiveChild
@@ -447,11 +439,8 @@ namespace DevExpress.XtraBars.Docking
         internal void ShowMenu(DockPanel panel)
         {
             DXSubMenuItem menu = new DXSubMenuItem(panel.Text);
-            bool floating = panel.Dock == DockingStyle.Float;
-            if (panel.Options.AllowFloating)
-                AddItem(menu, floating ? DockManagerStringId.MenuItemDock : DockManagerStringId.MenuItemFloat, () => Redock(panel, floating ? DockingStyle.Left : DockingStyle.Float));
-            if (panel.Options.ShowCloseButton)
-                AddItem(menu, DockManagerStringId.MenuItemHide, () => panel.Visibility = DockVisibility.Hidden);
+            if (panel.Options.AllowFloating && panel.Dock != DockingStyle.Float)
+                AddItem(menu, DockManagerStringId.MenuItemFloat, () => Redock(panel, DockingStyle.Float));
 
             PopupMenuShowingEventArgs e = new PopupMenuShowingEventArgs(menu);
             PopupMenuShowing?.Invoke(this, e);

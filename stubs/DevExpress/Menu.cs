@@ -15,7 +15,7 @@ namespace DevExpress.Utils.Menu
             Caption = caption;
         }
 
-        public string Caption { get; set; }
+        public string Caption { get; private set; }
     }
 
     public class DXSubMenuItem : DXMenuItem

@@ -11,7 +11,6 @@ namespace DevExpress.Utils
 {
     public enum DefaultBoolean
     {
-        True,
         False,
         Default
     }

@@ -3,23 +3,15 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using VectorDraw.geometry;
 using VectorDraw.Professional.vdCollections;
 using VectorDraw.Professional.vdFigures;
 using VectorDraw.Professional.vdPrimaries;
 
 namespace VectorDraw.geometry
 {
+    // Placeholder: only imported by callers, nothing uses it.
     public struct gPoint
     {
-        public double x;
-        public double y;
-
-        public gPoint(double x, double y)
-        {
-            this.x = x;
-            this.y = y;
-        }
     }
 }
 
@@ -70,16 +62,11 @@ namespace VectorDraw.Professional.vdFigures
 {
     public class vdFigure
     {
-        private List<gPoint> m_Points = new List<gPoint>();
-
         public vdLayer Layer { get; set; }
-        public List<gPoint> Points { get { return m_Points; } }
 
         public vdFigure Clone()
         {
-            vdFigure copy = (vdFigure)MemberwiseClone();
-            copy.m_Points = new List<gPoint>(m_Points);
-            return copy;
+            return (vdFigure)MemberwiseClone();
         }
     }
 }
@@ -89,8 +76,6 @@ namespace VectorDraw.Professional.vdCollections
     public class vdLayers : IEnumerable<vdLayer>
     {
         private readonly List<vdLayer> m_Items = new List<vdLayer>();
-
-        public int Count { get { return m_Items.Count; } }
 
         public vdLayer Add(string name)
         {
@@ -119,16 +104,9 @@ namespace VectorDraw.Professional.vdCollections
     {
         private readonly List<vdFigure> m_Items = new List<vdFigure>();
 
-        public int Count { get { return m_Items.Count; } }
-
         public void AddItem(vdFigure f)
         {
             m_Items.Add(f);
-        }
-
-        public void RemoveItem(vdFigure f)
-        {
-            m_Items.Remove(f);
         }
 
         public IEnumerator<vdFigure> GetEnumerator()
