@@ -30,6 +30,11 @@ namespace drameNex.Tests
                 app.Menu("mnuDelete", Ui.File(other));
                 Assert.Equal(new[] { "The project has been deleted." }, Ui.Messages);
                 Assert.False(File.Exists(other));
+                string export = Path.Combine(Path.GetDirectoryName(file), "p3.SDF");
+                app.Menu("mnuExport", Ui.File(export));
+                Assert.Equal(new[] { "The project has been exported." }, Ui.Messages);
+                Assert.Equal("p1", new ILVSLib.Datastores.Datastore(new ILVSLib.DatastoreSpec("AppMode=OFFLINE;Filename=" + export)).Scalar("select ProjCode from Project"));
+                Assert.False(File.Exists(other));
                 string shown = null;
                 app.Menu("mnuEditData", Ui.Form<ProjInfoFrm>(f =>
                 {

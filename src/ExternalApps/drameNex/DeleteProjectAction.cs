@@ -20,7 +20,7 @@ namespace drameNex
             if (dsSpec == null)
                 ilLIB.ThrowExceptionSNH("Data store spec is null");
 
-            Services services = new Services(new BririzoDataStores { Proj = dsSpec });
+            Services services = new Services(new BririzoDataStores { Proj = dsSpec.Copy() });
             Guid projGid = services.ProjectsHostServices.DeleteProject(Proj != null ? Proj.ProjGID.ToString() : "");
             if (projGid != Guid.Empty)
             {
