@@ -99,8 +99,10 @@ namespace drameNex.Tests
                     Dock(modules[1]).ActivePanel = Panel(modules[1], "RebarElmntChain");
                 });
                 Assert.Equal(new[] { "Rebar elements" }, Panel(modules[1], "RebarElmntChain").Controls[0].Controls[0].Controls.Cast<Control>().Select(c => c.Text));
+                Assert.Equal(ProjectPanel.None, Ui.Run(() => new ProjectModuleUIRebars(ui, ProjectPanel.Drawings, new XtraTabPage()).ActivePanel));
 
                 Ui.Run(() => ui.SelectModule(lncModules.lncModelLayoutMultiSheets));
+                Assert.False(ui.DoDocEvent(new KeyEventArgs(Keys.Escape)));
                 vdDocument doc = new vdDocument();
                 string msrmntGID = Guid.NewGuid().ToString();
                 Layer(doc, "Walls", msrmntGID, false);

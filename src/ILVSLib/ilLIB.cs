@@ -109,7 +109,7 @@ namespace ILVSLib
             foreach (string token in buffer.Split(new string[] { sep }, StringSplitOptions.RemoveEmptyEntries))
             {
                 int i = token.IndexOf('=');
-                bool isKey = i > 0 && string.Compare(token.Substring(0, i), key, true) == 0;
+                bool isKey = i > 0 && string.Compare(token.Substring(0, i).Trim(), key, true) == 0;
                 found |= isKey;
                 res += (isKey ? key + "=" + value : token) + sep;
             }

@@ -58,24 +58,27 @@ namespace drameNex
             int UserId = Convert.ToInt32(ilLIB.ReadToken("UserId", Proj.Services.AppMngmntHostServices.dsSpec.ServiceSpecificFlags, ";"));
 
             string FPrmtr = "";
+            System.Diagnostics.ProcessStartInfo procInfo = new System.Diagnostics.ProcessStartInfo();
 
             if (LicenseController.LicCtrl.IsAMPKHYMProduct)
             {
                 DatastoreSpec lDSSpec = Proj.Services.ProjectsHostServices.dsSpec;
                 int lProjectId = Convert.ToInt32(ilLIB.ReadToken("ProjId", lDSSpec.ServiceSpecificFlags, ";"));
-                FPrmtr = string.Format("IsAMPSSProduct=1;ServerName={0};DBName={1};ServerUserId={2};ServerPassword={3};ProjId={4};UserId={5}",
-                                       lDSSpec.ServerName, lDSSpec.DBName, lDSSpec.ServerUserId, lDSSpec.ServerPassword, lProjectId, UserId);
+                FPrmtr = string.Format("IsAMPSSProduct=1;ServerName={0};DBName={1};ServerUserId={2};ProjId={3};UserId={4}",
+                                       lDSSpec.ServerName, lDSSpec.DBName, lDSSpec.ServerUserId, lProjectId, UserId);
+                // the password goes to the editor in its environment: a command line is visible to every local user
+                procInfo.UseShellExecute = false;
+                procInfo.EnvironmentVariables["ServerPassword"] = lDSSpec.ServerPassword;
             }
             else
                 FPrmtr = string.Format("Filename={0};UserId={1}", Proj.Services.ProjectsHostServices.dsSpec.Filename, UserId);
             FPrmtr = FPrmtr.Replace(" ", "$ymi$");
 
-            System.Diagnostics.ProcessStartInfo procInfo = new System.Diagnostics.ProcessStartInfo();
             procInfo.WindowStyle = ProcessWindowStyle.Normal;
             procInfo.FileName = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "ampEditWBSApp.exe");
             procInfo.Arguments = FPrmtr;
-            System.Diagnostics.Process proc = System.Diagnostics.Process.Start(procInfo);
-            proc.WaitForExit();
+            using (System.Diagnostics.Process proc = System.Diagnostics.Process.Start(procInfo))
+                proc.WaitForExit();
             return true;
         }
     }

@@ -48,24 +48,26 @@ namespace drameNex
             }
             else
             {
-                SaveFileDialog saveDlg = new SaveFileDialog();
-                saveDlg.Filter = param.dsSpec.AppMode == ApplicationMode.OFFLINE ? 
-                                 string.Format("SDF {0} (*.SDF)|*.SDF|{1} (*.*)|*.*", ilStandardLIB.RsrcMngr.rsrcGetMessage("Files"), ilStandardLIB.RsrcMngr.rsrcGetMessage("AllFiles")) : 
-                                 "MDB files (*.MDB)|*.MDB";
-                saveDlg.Title = ilStandardLIB.RsrcMngr.GetStrRsrc("NewProject");
-
-                if (saveDlg.ShowDialog() != DialogResult.OK)
-                    return false;
-
-                projFilename = saveDlg.FileName;
-                if (!ilLIB.IsValidFileName(System.IO.Path.GetFileNameWithoutExtension(projFilename)))
+                using (SaveFileDialog saveDlg = new SaveFileDialog())
                 {
-                    //2. proje dosyası ismi değişikliği //burada izin verilmeyen char kontrolü yapılmalı.
-                    ilLIB.MsgBoxRsrc("IllegalCharsInFileName", false);
-                    return false;
+                    saveDlg.Filter = param.dsSpec.AppMode == ApplicationMode.OFFLINE ? 
+                                     string.Format("SDF {0} (*.SDF)|*.SDF|{1} (*.*)|*.*", ilStandardLIB.RsrcMngr.rsrcGetMessage("Files"), ilStandardLIB.RsrcMngr.rsrcGetMessage("AllFiles")) : 
+                                     "MDB files (*.MDB)|*.MDB";
+                    saveDlg.Title = ilStandardLIB.RsrcMngr.GetStrRsrc("NewProject");
+
+                    if (saveDlg.ShowDialog() != DialogResult.OK)
+                        return false;
+
+                    projFilename = saveDlg.FileName;
+                    if (!ilLIB.IsValidFileName(System.IO.Path.GetFileNameWithoutExtension(projFilename)))
+                    {
+                        //2. proje dosyası ismi değişikliği //burada izin verilmeyen char kontrolü yapılmalı.
+                        ilLIB.MsgBoxRsrc("IllegalCharsInFileName", false);
+                        return false;
+                    }
+                    s = System.IO.Path.GetFileNameWithoutExtension(projFilename);
+                    projTitle = ilStandardLIB.RsrcMngr.GetStrRsrc("NewProject");
                 }
-                s = System.IO.Path.GetFileNameWithoutExtension(projFilename);
-                projTitle = ilStandardLIB.RsrcMngr.GetStrRsrc("NewProject");
             }
             Guid projGId = Guid.NewGuid();
 

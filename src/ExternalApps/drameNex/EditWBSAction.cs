@@ -37,14 +37,20 @@ namespace drameNex
             LoadData();
             using (WBSEditFrm frm = new WBSEditFrm(this))
             {
-                if (frm.EditWPs())
+                try
                 {
-                    SaveChanges();
-                    NotificationsManager.SendNotification(new ProjectDomainNotificationMessage(ProjectDomainNotificationCode.WPsTableChanged, Proj.ProjGID, null));
+                    if (frm.EditWPs())
+                    {
+                        SaveChanges();
+                        NotificationsManager.SendNotification(new ProjectDomainNotificationMessage(ProjectDomainNotificationCode.WPsTableChanged, Proj.ProjGID, null));
 
-                    ILVSLib.Notify.SetButtons(Proj.ProjGID);
+                        ILVSLib.Notify.SetButtons(Proj.ProjGID);
+                    }
                 }
-                ReleaseLocks();
+                finally
+                {
+                    ReleaseLocks();
+                }
             }
             return true;
         }

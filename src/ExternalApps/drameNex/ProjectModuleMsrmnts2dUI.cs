@@ -132,7 +132,7 @@ namespace drameNex
 
         public override bool DoDocEvent(KeyEventArgs e)
         {
-            return CurDocCtrl.DoDocEvent(e);
+            return CurDocCtrl != null && CurDocCtrl.DoDocEvent(e);
         }
     }
 }

@@ -48,7 +48,7 @@ namespace drameNex
 
                 DataTable dtLink = Proj.Services.ProjectsHostServices.Datastore.CreateAndLoadDatatable("temp",
                     string.Format("select * From ALCPMWPSINTERFACETOBZPRC Where WPGID = '{0}'", costCenterId));
-                int dstLink = ilLIB.o2i(dtLink.Rows[0]["BZPRCID"], 0);
+                int dstLink = dtLink.Rows.Count == 0 ? 0 : ilLIB.o2i(dtLink.Rows[0]["BZPRCID"], 0);
 
                 int newProductLinkID = 0;
                 foreach (talreviaItemToAdd item in items)

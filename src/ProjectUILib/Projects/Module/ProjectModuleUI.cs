@@ -408,10 +408,11 @@ namespace drameNex
         {
             foreach (Control ctrl in parent.Controls)
             {
-                 if (ctrl is IMainCtrl)
-                    ctrl.Focus();
-                else
-                    LocateChildControl(ctrl, controlType);
+                 if (controlType.IsInstanceOfType(ctrl))
+                    return ctrl;
+                Control child = LocateChildControl(ctrl, controlType);
+                if (child != null)
+                    return child;
              }
 
             return null;

@@ -32,7 +32,8 @@ namespace drameNex
 		public override void CreatePanels(exnLib.ProjectPanel projPanels)
 		{
 			var pnlElmntChain = exnLib.ProjectPanelsLib.PanelExists(projPanels, ProjectPanel.RebarElmntChain) ? AddPanel(ProjectPanel.RebarElmntChain.ToString(), null) : null;
-			pnlElmntChain.Options.AllowFloating = true;
+			if (pnlElmntChain != null)
+				pnlElmntChain.Options.AllowFloating = true;
 
 			if (Container == null)
 				return;
