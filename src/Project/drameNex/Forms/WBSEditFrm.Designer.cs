@@ -41,8 +41,8 @@ namespace drameNex
             this.bbiDeleteNode = new DevExpress.XtraBars.BarButtonItem();
             this.bbiMoveLeft = new DevExpress.XtraBars.BarButtonItem();
             this.bbiMoveRight = new DevExpress.XtraBars.BarButtonItem();
-            this.bbiCollapse__Tree = new DevExpress.XtraBars.BarButtonItem();
-            this.bbiExpand__Tree = new DevExpress.XtraBars.BarButtonItem();
+            this.bbiCollapseTree = new DevExpress.XtraBars.BarButtonItem();
+            this.bbiExpandTree = new DevExpress.XtraBars.BarButtonItem();
             this.bar2 = new DevExpress.XtraBars.Bar();
             this.bar3 = new DevExpress.XtraBars.Bar();
             this.barDockControlTop = new DevExpress.XtraBars.BarDockControl();
@@ -89,8 +89,8 @@ namespace drameNex
             this.bbiMoveRight,
             this.bbiSave,
             this.bbiXLS,
-            this.bbiCollapse__Tree,
-            this.bbiExpand__Tree});
+            this.bbiCollapseTree,
+            this.bbiExpandTree});
             this.bmWPs.MainMenu = this.bar2;
             this.bmWPs.MaxItemId = 11;
             this.bmWPs.StatusBar = this.bar3;
@@ -108,8 +108,8 @@ namespace drameNex
             new DevExpress.XtraBars.LinkPersistInfo(this.bbiDeleteNode),
             new DevExpress.XtraBars.LinkPersistInfo(this.bbiMoveLeft),
             new DevExpress.XtraBars.LinkPersistInfo(this.bbiMoveRight),
-            new DevExpress.XtraBars.LinkPersistInfo(this.bbiCollapse__Tree, true),
-            new DevExpress.XtraBars.LinkPersistInfo(this.bbiExpand__Tree)});
+            new DevExpress.XtraBars.LinkPersistInfo(this.bbiCollapseTree, true),
+            new DevExpress.XtraBars.LinkPersistInfo(this.bbiExpandTree)});
             this.bar1.OptionsBar.AllowQuickCustomization = false;
             this.bar1.OptionsBar.DrawDragBorder = false;
             this.bar1.OptionsBar.UseWholeRow = true;
@@ -201,19 +201,19 @@ namespace drameNex
             this.bbiMoveRight.Name = "bbiMoveRight";
             this.bbiMoveRight.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.bbiMoveRight_ItemClick);
             // 
-            // bbiCollapse__Tree
+            // bbiCollapseTree
             // 
-            this.bbiCollapse__Tree.Caption = "CollapseTree";
-            this.bbiCollapse__Tree.Id = 8;
-            this.bbiCollapse__Tree.Name = "bbiCollapse__Tree";
-            this.bbiCollapse__Tree.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.bbiCollapseTree_ItemClick);
+            this.bbiCollapseTree.Caption = "CollapseTree";
+            this.bbiCollapseTree.Id = 8;
+            this.bbiCollapseTree.Name = "bbiCollapseTree";
+            this.bbiCollapseTree.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.bbiCollapseTree_ItemClick);
             // 
-            // bbiExpand__Tree
+            // bbiExpandTree
             // 
-            this.bbiExpand__Tree.Caption = "ExpandTree";
-            this.bbiExpand__Tree.Id = 9;
-            this.bbiExpand__Tree.Name = "bbiExpand__Tree";
-            this.bbiExpand__Tree.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.bbiExpandTree_ItemClick);
+            this.bbiExpandTree.Caption = "ExpandTree";
+            this.bbiExpandTree.Id = 9;
+            this.bbiExpandTree.Name = "bbiExpandTree";
+            this.bbiExpandTree.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.bbiExpandTree_ItemClick);
             // 
             // bar2
             // 

@@ -48,8 +48,8 @@ namespace drameNex
         DevExpress.XtraTreeList.Columns.TreeListColumn tlcWPGID;
         private DevExpress.XtraBars.BarButtonItem bbiSave;
         private DevExpress.XtraBars.BarButtonItem bbiXLS;
-        private DevExpress.XtraBars.BarButtonItem bbiCollapse__Tree;
-        private DevExpress.XtraBars.BarButtonItem bbiExpand__Tree;
+        private DevExpress.XtraBars.BarButtonItem bbiCollapseTree;
+        private DevExpress.XtraBars.BarButtonItem bbiExpandTree;
         DevExpress.XtraTreeList.Columns.TreeListColumn tlcWPCode;
         DevExpress.XtraTreeList.Columns.TreeListColumn tlcWPId;
         #endregion fields
