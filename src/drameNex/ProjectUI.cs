@@ -144,7 +144,7 @@ namespace drameNex
 						activeModule = tabPage;
 				}
 			ModulesContainer.ShowTabHeader = DevExpress.Utils.DefaultBoolean.False;
-			ModulesContainer.SelectedPageChanged += ModulesContainer_SelectedPageChanged; ;
+			ModulesContainer.SelectedPageChanged += ModulesContainer_SelectedPageChanged;
 			ModulesContainer.SelectedPageChanging += ModulesContainer_SelectedPageChanging;
 			ModulesContainer.SelectedTabPage = null;
 			ModulesContainer.SelectedTabPage = activeModule;
@@ -221,7 +221,7 @@ namespace drameNex
 
 		#endregion
 
-		#region welreTia public / protected methods
+		#region public / protected methods
 
 		public bool CloseDocPage(XtraTabPage tp)
 		{
