@@ -32,7 +32,7 @@ namespace drameNex
         {
             NewProjectActionParameters param = prms as NewProjectActionParameters;
             string projTitle = "";
-            string s = "";
+            string projCode = "";
             string projFilename = "";
 
             if ((param.dsSpec.AppMode != ApplicationMode.OFFLINE) && (param.dsSpec.AppMode != ApplicationMode.OFFLINE_MDB) && (param.dsSpec.AppMode != ApplicationMode.ONLINE))
@@ -43,7 +43,7 @@ namespace drameNex
                     if (frm.ShowDialog() != DialogResult.OK)
                         return false;
                     projTitle = frm.ProjTitle;
-                    s = frm.ProjCode;
+                    projCode = frm.ProjCode;
                 }
             }
             else
@@ -65,7 +65,7 @@ namespace drameNex
                         ilLIB.MsgBoxRsrc("IllegalCharsInFileName", false);
                         return false;
                     }
-                    s = System.IO.Path.GetFileNameWithoutExtension(projFilename);
+                    projCode = System.IO.Path.GetFileNameWithoutExtension(projFilename);
                     projTitle = ilStandardLIB.RsrcMngr.GetStrRsrc("NewProject");
                 }
             }
@@ -74,7 +74,7 @@ namespace drameNex
             param.dsSpec.Filename = projFilename; //Run Modülü de filename kullandığı için param.dsSpec.FileName o güncelliyruz.
 
             IProjectDomainExt proj = new ProjectDomain(OperationId, param.dsSpec, projGId, true);
-            if (proj.Services.ProjectsHostServices.SetupNewProject(projGId, param.dsSpec.Filename, projTitle, s, null) == false)
+            if (proj.Services.ProjectsHostServices.SetupNewProject(projGId, param.dsSpec.Filename, projTitle, projCode, null) == false)
             {
                 new CloseProjectAction(OperationId, null).PerformAction(new CloseProjectActionParameters { Proj = proj });
                 return false;
