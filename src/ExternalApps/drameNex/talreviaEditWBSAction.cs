@@ -43,28 +43,28 @@ namespace drameNex
                 int itemsInCostCenter = ilLIB.ToInt(ilLIB.ReadToken("ItemsInCostCenter", flags, ";"), 0);
                 int pricingPolicy = ilLIB.ToInt(ilLIB.ReadToken("PricingPolicy", flags, ";"), 0);
                 int estimateFilter = ilLIB.ToInt(ilLIB.ReadToken("Estimate_Filter", flags, ";"), 0);
-                string taxRate = ilLIB.Num2Calc(ilLIB.ReadToken("DefaultTaxRate", flags, ";").ToString());
+                string taxRate = ilLIB.Num2Calc(ilLIB.ReadToken("DefaultTaxRate", flags, ";"));
                 Guid costCenterId = ilLIB.o2g(ilLIB.ReadToken("CostCenterId", flags, ";"));
 
                 DataTable dtLink = Proj.Services.ProjectsHostServices.Datastore.CreateAndLoadDatatable("temp",
                     string.Format("select * From ALCPMWPSINTERFACETOBZPRC Where WPGID = '{0}'", costCenterId));
                 int dstLink = dtLink.Rows.Count == 0 ? 0 : ilLIB.o2i(dtLink.Rows[0]["BZPRCID"], 0);
 
+                string sql;
                 int newProductLinkID = 0;
                 foreach (talreviaItemToAdd item in items)
                 {
                     ++itemsInCostCenter;
-                    flags = "";
                     if (itemsType == 1)
-                        flags = string.Format(
+                        sql = string.Format(
                             "SELECT RECORDLINK FROM COPY_PRODUCT_FROM_PRICELIST({0}, {1}, {2}, {3}, 0, {4}, {5}, {6})",
                             estimateId, dstLink, item.Id, itemsInCostCenter, item.InfoId, pricingPolicy, estimateFilter);
                     else
-                        flags = string.Format(
+                        sql = string.Format(
                             "SELECT HEADERRECORDLINK FROM COPY_MASTERSTRUCTURETOESTIMATE({0}, {1}, {2}, 0, 0, {3}, 0, {4}, {5}, {6})",
                             item.Id, dstLink, estimateId, itemsInCostCenter, taxRate, pricingPolicy, estimateFilter);
 
-                    dtLink = Proj.Services.ProjectsHostServices.Datastore.CreateAndLoadDatatable("t", flags);
+                    dtLink = Proj.Services.ProjectsHostServices.Datastore.CreateAndLoadDatatable("t", sql);
                     if (newProductLinkID == 0)
                         newProductLinkID = Convert.ToInt32(dtLink.Rows[0][0]);
                 }
@@ -77,15 +77,15 @@ namespace drameNex
 
 
                 if (itemsType == 1)
-                    flags = string.Format(
+                    sql = string.Format(
                         "Select WPGID From alcPMWPsInterfaceToTalrevia intfc Inner Join PRODUCT_LINK pl on (pl.PLK_ID = intfc.talreviaId) and (pl.PLK_QLINKCODE = intfc.talreviaEstimateId) Where (talreviaEstimateId = {0}) and (PLK_RECORDLINK = {1})",
                         estimateId, newProductLinkID);
                 else
-                    flags = string.Format(
+                    sql = string.Format(
                         "Select WPGID From alcPMWPsInterfaceToTalrevia Where (talreviaEstimateId = {0}) and (talreviaId = {1})",
                         estimateId, newProductLinkID);
 
-                dtLink = Proj.Services.ProjectsHostServices.Datastore.CreateAndLoadDatatable("t", flags);
+                dtLink = Proj.Services.ProjectsHostServices.Datastore.CreateAndLoadDatatable("t", sql);
                 if (dtLink.Rows.Count == 1)
                     NotificationsManager.SendNotification(new
                         ProjectViewNotificationMessage(ProjectViewNotificationCode.FocusWorkingPackage,
