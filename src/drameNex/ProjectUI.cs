@@ -311,7 +311,7 @@ namespace drameNex
 				if (view is IDocCtrl && (!lockedSheetsOnly || !(view as IDocCtrl).FrmIsReadOnly))
 				{
 					var sheetMode = (view as IDocCtrl).vdDoc.OperationMode();
-					if (((int)sheetMode & (int)dm) != 0)
+					if ((sheetMode & dm) != 0)
 						openSheets.Add((view as IDocCtrl).vdDoc);
 				}
 			}

@@ -324,10 +324,10 @@ namespace drameNex
         private void dmProj_PopupMenuShowing(object sender, PopupMenuShowingEventArgs e)
         {
             DockManagerResXLocalizer localizer   = new DockManagerResXLocalizer();
-            DXMenuItem               cntrMenu    = ((DXSubMenuItem)e.Menu).Items.Where(x => x.Caption == localizer.GetLocalizedString(DockManagerStringId.MenuItemFloat)).FirstOrDefault();
+            DXMenuItem               cntrMenu    = e.Menu.Items.Where(x => x.Caption == localizer.GetLocalizedString(DockManagerStringId.MenuItemFloat)).FirstOrDefault();
 
             if (cntrMenu != null)
-                ((DXSubMenuItem)e.Menu).Items.Remove(cntrMenu);
+                e.Menu.Items.Remove(cntrMenu);
         }
 
         private void dmProj_EndSizing(object sender, EndSizingEventArgs e)
